@@ -1,0 +1,14 @@
+namespace Elrorex.EC20.REST.DTO
+{
+   /// <summary>
+   /// Unknown is 0, the value of an unset field.
+   /// </summary>
+   public enum TallyColour
+   {
+      Unknown,
+
+      Green,
+
+      Red
+   }
+}
