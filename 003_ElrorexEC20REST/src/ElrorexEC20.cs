@@ -128,7 +128,7 @@ namespace Elrorex.EC20.Rest
         /// <summary>
         /// Auto tracking mode
         /// </summary>
-        private TrackingMode _autoTrackingMode = TrackingMode.Stage;
+        private TrackingMode _autoTrackingMode = TrackingMode.Unknown;
         /// <summary>
         /// Tally light enabled flag
         /// </summary>
@@ -140,7 +140,7 @@ namespace Elrorex.EC20.Rest
         /// <summary>
         /// Tally light action
         /// </summary>
-        private TallyAction _tallyAction = TallyAction.Steady;
+        private TallyAction _tallyAction = TallyAction.On;
         /// <summary>
         /// Focus Mode
         /// </summary>

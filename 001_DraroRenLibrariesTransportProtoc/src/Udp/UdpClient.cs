@@ -7,12 +7,10 @@ using Crestron.SimplSharp.CrestronIO;
 using Crestron.SimplSharp.CrestronSockets;
 using DraroRen.Devices;
 
-using DraroRen.Utility;
 using global::Serilog;
 using DraroRen.Libraries.Serilog;
 
 
-using DraroRen.Core;
 
 namespace DraroRen.Libraries.TransportProtocol.Udp
 {
@@ -55,6 +53,9 @@ namespace DraroRen.Libraries.TransportProtocol.Udp
         public string Id => _crestronClient.GetHashCode().ToString();
         public string FriendlyName { get; set; }
         public string UUID => _uuid;
+        // A datagram socket has no text streams.
+        public TextReader RX => null;
+        public TextReader TX => null;
         #endregion Properties
 
         #region Constructor/Destructor

@@ -1,0 +1,8 @@
+namespace DraroRen.Devices.Camera
+{
+    public enum ZoomDirection
+    {
+        In,
+        Out
+    }
+}

@@ -1,0 +1,7 @@
+namespace DraroRen.Devices
+{
+    public enum FeedbackType
+    {
+        Polled
+    }
+}

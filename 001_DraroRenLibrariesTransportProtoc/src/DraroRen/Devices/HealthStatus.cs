@@ -1,0 +1,8 @@
+namespace DraroRen.Devices
+{
+    public enum HealthStatus
+    {
+        Good,
+        BadCommunication
+    }
+}

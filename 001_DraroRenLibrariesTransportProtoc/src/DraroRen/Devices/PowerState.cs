@@ -1,0 +1,11 @@
+namespace DraroRen.Devices
+{
+    public enum PowerState
+    {
+        Uninitialized,
+        PoweredOff,
+        PoweredOn,
+        WarmingUp,
+        CoolingDown
+    }
+}
