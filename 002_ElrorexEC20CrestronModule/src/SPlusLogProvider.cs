@@ -30,7 +30,7 @@ namespace Elrorex.EC20.CrestronModule
                 .CreateLogger();
         }
 
-        internal event EventHandler<DraroRen.StringEventArgs> OnSimplLogEvent;
+        public event EventHandler<DraroRen.StringEventArgs> OnSimplLogEvent;
 
         public ILogger Logger { get; }
 
