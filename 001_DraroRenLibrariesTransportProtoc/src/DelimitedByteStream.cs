@@ -40,7 +40,7 @@ namespace DraroRen.Libraries.TransportProtocol
     /// </item>
     /// <item>
     /// <description>
-    /// <para>Any valid messages it finds are passed on through Receive(string data)</para>
+    /// <para>Any valid messages it finds are raised on its own OnDataReceived</para>
     /// </description>
     /// </item>
     /// </list>
@@ -351,7 +351,7 @@ namespace DraroRen.Libraries.TransportProtocol
         protected virtual bool ValidateMessage(string message)
         {
             // The default accepts every framed message. Overrides return false to drop a message
-            // before it reaches Receive.
+            // before it is raised on OnDataReceived.
             return true;
         }
 
@@ -386,7 +386,9 @@ namespace DraroRen.Libraries.TransportProtocol
                     // only disposed right before _incomingBuffer is replaced.
                     var incomingStreamReader = new StreamReader(_incomingBuffer);
 
-                    var packetStart = -1;
+                    // With no start delimiter, a message starts at offset 0 or right after the
+                    // previous one.
+                    var packetStart = string.IsNullOrEmpty(MessageStart) ? 0 : -1;
                     var packetEnd = -1;
 
                     try
@@ -394,7 +396,7 @@ namespace DraroRen.Libraries.TransportProtocol
                         for (var i = 0; i < _incomingBuffer.Length; i++)
                         {
                             _incomingBuffer.Seek((long) i, SeekOrigin.Begin);
-                            var currentPacketByte = incomingStreamReader.Read();
+                            var currentPacketByte = _incomingBuffer.GetBuffer()[i];
                             var maybeHeader = new byte[MessageStart.Length];
                             var maybeFooter = new byte[MessageEnd.Length];
 
@@ -402,14 +404,14 @@ namespace DraroRen.Libraries.TransportProtocol
                             // matching the first character of both is therefore always treated as
                             // an end.
                             if (currentPacketByte == MessageEnd.First()
-                                && _incomingBuffer.Read(maybeFooter, i, MessageEnd.Length) == MessageEnd.Length
+                                && _incomingBuffer.Read(maybeFooter, 0, MessageEnd.Length) == MessageEnd.Length
                                 && maybeFooter.SequenceEqual(_transport.Encoding.GetBytes(MessageEnd)))
                             {
                                 _incomingBuffer.Seek((long) i, SeekOrigin.Begin);
-                                // packetEnd is the index of the first byte of the end delimiter.
+                                // packetEnd is the index of the last byte of the end delimiter.
                                 // For one-byte delimiters, "\x02AB\x03" gives start 0 and end 3,
                                 // so the emitted message is all 4 bytes, both delimiters included.
-                                packetEnd = i;
+                                packetEnd = i + MessageEnd.Length - 1;
 
                                 if (packetStart >= 0)
                                 {
@@ -420,33 +422,25 @@ namespace DraroRen.Libraries.TransportProtocol
                                     // Encoding used to match the delimiters.
                                     var barHelper = Encoding.UTF8.GetString(incomingPacket, 0, bytesRead);
                                     messagesToEmit.Add(barHelper);
+                                    packetStart = string.IsNullOrEmpty(MessageStart) ? packetEnd + 1 : -1;
                                 }
                                 else
                                 {
-                                    // With no start delimiter, buffer offset 0 is taken as the
-                                    // message start.
-                                    if (string.IsNullOrEmpty(MessageStart))
-                                    {
-                                        packetStart = 0;
-                                    }
-                                    else
-                                    {
-                                        // An end delimiter seen before any start delimiter makes
-                                        // bytes 0..i junk. They are only logged here; the cleanup
-                                        // below cuts the buffer at packetEnd.
-                                        var thrownOutJunk = new byte[i+1];
-                                        _incomingBuffer.Seek(0, SeekOrigin.Begin);
-                                        var junkBytes = _incomingBuffer.Read(thrownOutJunk, 0, i+1);
-                                
-                                        var lostApiMessagePrompt = Encoding.UTF8.GetString(thrownOutJunk, 0, junkBytes);
+                                    // An end delimiter seen before any start delimiter makes
+                                    // bytes 0..i junk. They are only logged here; the cleanup
+                                    // below cuts the buffer at packetEnd.
+                                    var thrownOutJunk = new byte[i+1];
+                                    _incomingBuffer.Seek(0, SeekOrigin.Begin);
+                                    var junkBytes = _incomingBuffer.Read(thrownOutJunk, 0, i+1);
+                            
+                                    var lostApiMessagePrompt = Encoding.UTF8.GetString(thrownOutJunk, 0, junkBytes);
 
-                                        _log.Warning("Found closing delimiter in API message without previously encountering opening character(s). Discarding the following from the incoming buffer: {apiMessageDiscard}", lostApiMessagePrompt);
-                                    }
+                                    _log.Warning("Found closing delimiter in API message without previously encountering opening character(s). Discarding the following from the incoming buffer: {apiMessageDiscard}", lostApiMessagePrompt);
                                 }
                             }
                             else if (!string.IsNullOrEmpty(MessageStart)
                                      && currentPacketByte == MessageStart.First()
-                                     && _incomingBuffer.Read(maybeHeader, i, MessageStart.Length) == MessageStart.Length
+                                     && _incomingBuffer.Read(maybeHeader, 0, MessageStart.Length) == MessageStart.Length
                                      && maybeHeader.SequenceEqual(_transport.Encoding.GetBytes(MessageStart)))
                             {
                                 // A later start delimiter overwrites an earlier one, so only the
@@ -468,7 +462,7 @@ namespace DraroRen.Libraries.TransportProtocol
                                 var partialIncoming = _incomingBuffer.GetBuffer();
                                 partialIncoming =
                                     partialIncoming.Skip(packetEnd + 1)
-                                                   .Take((int) _incomingBuffer.Length - packetEnd + 1)
+                                                   .Take((int) _incomingBuffer.Length - packetEnd - 1)
                                                    .ToArray();
                                 incomingStreamReader.Dispose();
                                 _incomingBuffer = new MemoryStream();
@@ -483,8 +477,8 @@ namespace DraroRen.Libraries.TransportProtocol
                             else
                             {
                                 // With no end delimiter found, all bytes stay buffered and are
-                                // rescanned on the next call.
-                                _incomingBuffer.Seek(1, SeekOrigin.Current);
+                                // rescanned on the next call, which writes after them.
+                                _incomingBuffer.Seek(0, SeekOrigin.End);
                             }
                         }
                         catch (Exception ex)
@@ -502,14 +496,13 @@ namespace DraroRen.Libraries.TransportProtocol
                 /*Outside of the read loop because the event handler could fire off another response/request causing an infinite loop*/
                 foreach (var message in messagesToEmit)
                 {
-                    // Each message has its own try, so one failing validation or Receive does not
+                    // Each message has its own try, so one failing validation or handler does not
                     // stop the remaining messages.
                     try
                     {
                         if (ValidateMessage(message))
                         {
-                            // Receive forwards the text to the transport's Receive.
-                            Receive(message);
+                            OnDataReceived.Raise(this, new ArraySegment<byte>(Encoding.UTF8.GetBytes(message)));
                         }
                     }
                     catch (Exception ex)
