@@ -1,4 +1,4 @@
-// Stand-in for the Crestron SIMPL# SDK's Crestron.SimplSharp namespace (timers, locks, the control
+// Stand-in for the Crestron SIMPL# SDK's Crestron.SimplSharp namespace (timers, locks, events, mutexes, the control
 // system's environment events, the console, thread-pool invoke and IP addresses), which no package
 // registry serves. Each member hands its work on to .NET.
 using System;
@@ -60,6 +60,57 @@ namespace Crestron.SimplSharp
 
         public void Dispose()
         {
+        }
+    }
+
+    /// <summary>
+    /// An event that lets one waiting thread through each time it is set.
+    /// </summary>
+    public class CEvent
+    {
+        private readonly System.Threading.AutoResetEvent _event = new System.Threading.AutoResetEvent(false);
+
+        public void Close()
+        {
+            _event.Close();
+        }
+
+        public bool Reset()
+        {
+            return _event.Reset();
+        }
+
+        public bool Set()
+        {
+            return _event.Set();
+        }
+
+        public bool Wait(int timeOutInMs)
+        {
+            return _event.WaitOne(timeOutInMs);
+        }
+    }
+
+    /// <summary>
+    /// A mutex held by the thread that waited for it.
+    /// </summary>
+    public class CMutex
+    {
+        private readonly System.Threading.Mutex _mutex = new System.Threading.Mutex();
+
+        public void Close()
+        {
+            _mutex.Close();
+        }
+
+        public void ReleaseMutex()
+        {
+            _mutex.ReleaseMutex();
+        }
+
+        public bool WaitForMutex()
+        {
+            return _mutex.WaitOne();
         }
     }
 
