@@ -77,7 +77,12 @@ namespace Elrorex.EC20.Tests
         [Fact]
         public void UdpClientSendsAndReceivesDatagramsUntilStopped()
         {
-            int portA = FreeUdpPort(), portB = FreeUdpPort();
+            int portA = FreeUdpPort(), portB;
+            do
+            {
+                portB = FreeUdpPort();
+            }
+            while (portB == portA);
             var a = new UdpClient("127.0.0.1", portB, "127.0.0.1", portA, null);
             var b = new UdpClient("127.0.0.1", portA, "127.0.0.1", portB, null);
             var received = new BlockingCollection<string>();
@@ -105,9 +110,15 @@ namespace Elrorex.EC20.Tests
             client.OnDisconnected += (sender, e) => events.Add("disconnected");
             client.OnDataReceived += (sender, e) => events.Add("data " + Encoding.UTF8.GetString(e.Data.ToArray()));
             string Next() => events.TryTake(out var item, 5000) ? item : "nothing";
+            TcpClient Accept()
+            {
+                var accept = listener.AcceptTcpClientAsync();
+                Assert.True(accept.Wait(5000), "the client did not connect");
+                return accept.Result;
+            }
 
             client.ConnectAsync();
-            var server = listener.AcceptTcpClient();
+            var server = Accept();
             Assert.Equal("connected", Next());
             client.Send("one");
             client.SendAsync("two");
@@ -123,13 +134,13 @@ namespace Elrorex.EC20.Tests
 
             server.Close();
             Assert.Equal("disconnected", Next());
-            listener.AcceptTcpClient();
+            Accept();
             Assert.Equal("connected", Next());
 
             client.StartConnectionMonitoring(TimeSpan.FromMilliseconds(300));
             Assert.Equal("disconnected", Next());
             client.StopConnectionMonitoring();
-            listener.AcceptTcpClient();
+            Accept();
             Assert.Equal("connected", Next());
 
             client.Disconnect();
