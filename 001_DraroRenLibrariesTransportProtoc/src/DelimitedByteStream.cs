@@ -382,10 +382,6 @@ namespace DraroRen.Libraries.TransportProtocol
                     // earlier calls can complete a message now.
                     _incomingBuffer.Write(transportData, e.Data.Offset, e.Data.Count);
 
-                    // Disposing a StreamReader also disposes the stream it wraps, so the reader is
-                    // only disposed right before _incomingBuffer is replaced.
-                    var incomingStreamReader = new StreamReader(_incomingBuffer);
-
                     // With no start delimiter, a message starts at offset 0 or right after the
                     // previous one.
                     var packetStart = string.IsNullOrEmpty(MessageStart) ? 0 : -1;
@@ -464,13 +460,12 @@ namespace DraroRen.Libraries.TransportProtocol
                                     partialIncoming.Skip(packetEnd + 1)
                                                    .Take((int) _incomingBuffer.Length - packetEnd - 1)
                                                    .ToArray();
-                                incomingStreamReader.Dispose();
+                                _incomingBuffer.Dispose();
                                 _incomingBuffer = new MemoryStream();
                                 _incomingBuffer.Write(partialIncoming, 0, partialIncoming.Length);
                             }
                             else if (packetEnd != -1)
                             {
-                                incomingStreamReader.Dispose();
                                 _incomingBuffer.Dispose();
                                 _incomingBuffer = new MemoryStream();
                             }
@@ -486,7 +481,6 @@ namespace DraroRen.Libraries.TransportProtocol
                             // If cleanup fails, the whole buffer is dropped, losing any partial
                             // message in it.
                             _log.Error(ex, "Encountered exception cleaning up incoming buffer in Shure driver, clearing buffer and starting over");
-                            incomingStreamReader.Dispose();
                             _incomingBuffer.Dispose();
                             _incomingBuffer = new MemoryStream();
                         }
