@@ -2705,8 +2705,9 @@ namespace Elrorex.EC20.Rest
 
         #region IMonitorable
 
-        bool _offline = false;
-        bool _lastRaisedOffline = false;
+        // Offline until the device first answers, so that answer raises OnIsOnlineChanged.
+        bool _offline = true;
+        bool _lastRaisedOffline = true;
 
         /// <summary>
         /// Sets the device online
