@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Elrorex.EC20.CameraStandIn;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
@@ -69,7 +70,7 @@ namespace Elrorex.EC20.Tests
         }
 
         [Fact]
-        public void EnableConnectsAndPollsUntilReleasedOrTheCameraIsGone()
+        public async Task EnableConnectsAndPollsUntilReleasedOrTheCameraIsGone()
         {
             var program = Enable();
             Expect("CONNECTED", "1");
@@ -83,7 +84,7 @@ namespace Elrorex.EC20.Tests
 
             program.Push("ENABLE");
             Expect("CONNECTED", "1");
-            _app.StopAsync().Wait();
+            await _app.StopAsync();
             Expect("CONNECTED", "0");
             Assert.StartsWith("Internal server error", Output("CONNECTION_STATUS"));
         }
