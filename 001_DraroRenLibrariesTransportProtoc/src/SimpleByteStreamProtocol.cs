@@ -178,7 +178,11 @@ namespace DraroRen.Libraries.TransportProtocol
                 // finalizer path with false.
                 if (_buffer != null)
                 {
-                    _buffer.Clear();
+                    // Under the parse lock, as a receive on another thread may be filling it.
+                    lock (_parseLock)
+                    {
+                        _buffer.Clear();
+                    }
                 }
 
                 _disposedValue = true;

@@ -85,14 +85,18 @@ namespace Elrorex.EC20.Tests
             while (portB == portA);
             var a = new UdpClient("127.0.0.1", portB, "127.0.0.1", portA, null);
             var b = new UdpClient("127.0.0.1", portA, "127.0.0.1", portB, null);
-            var received = new BlockingCollection<string>();
-            b.OnDataReceived += (sender, e) => received.Add(Encoding.ASCII.GetString(e.Data.ToArray()));
+            var received = new BlockingCollection<byte[]>();
+            b.OnDataReceived += (sender, e) => received.Add(e.Data.ToArray());
+            b.OnDataReceived += (sender, e) => throw new InvalidOperationException("a subscriber's fault");
             a.Start();
             b.Start();
 
-            Assert.True(a.Send("ping"));
+            Assert.True(a.Send(new byte[] { 0x63, 0xE9, 0xFF }));
             Assert.True(received.TryTake(out var datagram, 5000));
-            Assert.Equal("ping", datagram);
+            Assert.Equal(new byte[] { 0x63, 0xE9, 0xFF }, datagram);
+            Assert.True(a.Send("ping"));
+            Assert.True(received.TryTake(out datagram, 5000), "no datagram after a subscriber threw");
+            Assert.Equal("ping", Encoding.ASCII.GetString(datagram));
 
             a.Stop();
             b.Stop();
@@ -102,10 +106,10 @@ namespace Elrorex.EC20.Tests
         [Fact]
         public void PersistentTcpClientReconnectsUntilDisconnectedAndDropsASilentLink()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
+            var listener = new TcpListener(Dns.GetHostAddresses("localhost")[0], 0);
             listener.Start();
             var events = new BlockingCollection<string>();
-            var client = new PersistentTcpClient("127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port, null);
+            var client = new PersistentTcpClient("localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port, null);
             client.OnConnected += (sender, e) => events.Add("connected");
             client.OnDisconnected += (sender, e) => events.Add("disconnected");
             client.OnDataReceived += (sender, e) => events.Add("data " + Encoding.UTF8.GetString(e.Data.ToArray()));
@@ -120,15 +124,34 @@ namespace Elrorex.EC20.Tests
             client.ConnectAsync();
             var server = Accept();
             Assert.Equal("connected", Next());
-            client.Send("one");
-            client.SendAsync("two");
-            var sent = new byte[6];
-            for (var read = 0; read < sent.Length;)
+            byte[] Read(int count)
             {
-                read += server.GetStream().Read(sent, read, sent.Length - read);
+                var sent = new byte[count];
+                for (var read = 0; read < count;)
+                {
+                    read += server.GetStream().Read(sent, read, count - read);
+                }
+
+                return sent;
             }
 
-            Assert.Equal("onetwo", Encoding.UTF8.GetString(sent));
+            Crestron.SimplSharp.CrestronIO.Stream Text(string text)
+            {
+                var stream = new Crestron.SimplSharp.CrestronIO.MemoryStream();
+                stream.Write(Encoding.UTF8.GetBytes(text));
+                stream.Position = 0;
+                return stream;
+            }
+
+            client.Send("one");
+            client.SendAsync("two");
+            Assert.True(System.Threading.Tasks.Task.Run(() => client.Send(5, Text("abc"))).Wait(5000),
+                "a stream shorter than its length hangs the send");
+            client.Send(2, Text("xyzw"));
+            Assert.Equal("onetwoabcxy", Encoding.UTF8.GetString(Read(11)));
+            var large = Enumerable.Range(0, 16 << 20).Select(i => (byte)(i % 251)).ToArray();
+            client.SendAsync(large);
+            Assert.Equal(large, Read(large.Length));
             server.GetStream().Write(Encoding.UTF8.GetBytes("hi"));
             Assert.Equal("data hi", Next());
 

@@ -77,10 +77,10 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
 
             if (string.IsNullOrEmpty(_serverIp.Trim())) throw new ArgumentException("Server IP or hostname must not be null, empty, or whitespace.");
 
-            _ipAddress = IPAddress.Parse(_serverIp);
+            // A host name is looked up once here; an address literal stays as it is.
+            _ipAddress = Dns.GetHostEntry(_serverIp).AddressList[0];
             if (_ipAddress != null)
             {
-                _ipAddress = Dns.GetHostEntry(_serverIp).AddressList[0];
                 _serverIp = _ipAddress.ToString();
             }
 
@@ -608,7 +608,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
 
                 while (bytesRemaining > 0)
                 {
-                    bytesRead = stream.Read(buffer, 0, buffer.Length);
+                    bytesRead = stream.Read(buffer, 0, (int)Math.Min(buffer.Length, bytesRemaining));
 
                     if (bytesRead > 0)
                     {
@@ -619,10 +619,15 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
 
                         bytesRemaining -= bytesRead;
                     }
+                    else
+                    {
+                        // The stream ended before contentLength bytes.
+                        break;
+                    }
                 }
 
-                // Reports contentLength once, after the whole loop rather than per chunk.
-                DataSentEvent?.Invoke(this, new DataSentEventArgs(ServerIpPort, contentLength));
+                // Reports the bytes sent once, after the whole loop rather than per chunk.
+                DataSentEvent?.Invoke(this, new DataSentEventArgs(ServerIpPort, contentLength - bytesRemaining));
             }
             finally
             {
@@ -641,13 +646,14 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
             {
                 var bytesRemaining = contentLength;
                 var bytesRead = 0;
-                var buffer = new byte[65536];
 
                 _sendLock.Enter();
 
                 while (bytesRemaining > 0)
                 {
-                    bytesRead = stream.Read(buffer, 0, buffer.Length);
+                    // Each chunk gets its own buffer, as a send still pending reads from it.
+                    var buffer = new byte[65536];
+                    bytesRead = stream.Read(buffer, 0, (int)Math.Min(buffer.Length, bytesRemaining));
 
                     if (bytesRead > 0)
                     {
@@ -658,11 +664,16 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
 
                         bytesRemaining -= bytesRead;
                     }
+                    else
+                    {
+                        // The stream ended before contentLength bytes.
+                        break;
+                    }
                 }
 
                 // Raised once every chunk has been handed to SendDataAsync, not when the data has
                 // been delivered.
-                DataSentEvent?.Invoke(this, new DataSentEventArgs(ServerIpPort, contentLength));
+                DataSentEvent?.Invoke(this, new DataSentEventArgs(ServerIpPort, contentLength - bytesRemaining));
             }
             finally
             {

@@ -114,22 +114,24 @@ namespace DraroRen.Libraries.TransportProtocol.Udp
             {
                 IEnumerable<byte> b = udpClient.IncomingDataBuffer.Take(bytesReceived);
 
-                // Each byte becomes one char, and the text is then encoded again with Encoding.
-                // Subscribers get Encoding's bytes, not the raw datagram. An empty datagram raises
-                // no event.
+                // Each byte becomes one char. Subscribers get the raw datagram, whatever Encoding
+                // is. An empty datagram raises no event.
                 string s = new string(b.Select((x) => (char)x).ToArray());
 
                 if (s.Length > 0)
                 {
-                    OnDataReceived.Raise(this, new ArraySegment<byte>(Encoding.GetBytes(s)));
+                    OnDataReceived.Raise(this, new ArraySegment<byte>(b.ToArray()));
                 }
-                // Each ReceiveDataAsync call gives one callback, so it is re-armed here to get the
-                // next datagram.
-                _crestronClient.ReceiveDataAsync(new UDPServerReceiveCallback(CrestronUdpClientRecieveCallback));
             }
             catch (Exception exception)
             {
                 _log.Error(exception, "Encountered an exception in Crestron UDP client for port {udpPort} and remote address {udpAddress} RecieveDataAsync Callback.", _remotePort, _remoteAddress);
+            }
+            finally
+            {
+                // Each ReceiveDataAsync call gives one callback, so it is re-armed here, even after
+                // a subscriber threw, to get the next datagram.
+                _crestronClient.ReceiveDataAsync(new UDPServerReceiveCallback(CrestronUdpClientRecieveCallback));
             }
         }
         #endregion Private Methods

@@ -135,7 +135,7 @@ namespace Crestron.SimplSharp.CrestronSockets
         }
 
         /// <summary>
-        /// Sends a copy of the bytes, so the caller may reuse its buffer at once.
+        /// Sends straight from the caller's buffer, which must stay as it is until the callback.
         /// </summary>
         public SocketErrorCodes SendDataAsync(byte[] data, int offset, int count, TCPClientSendCallback callback)
         {
@@ -145,8 +145,7 @@ namespace Crestron.SimplSharp.CrestronSockets
                 return SocketErrorCodes.SOCKET_NOT_CONNECTED;
             }
 
-            var copy = new ArraySegment<byte>(data, offset, count).ToArray();
-            socket.SendAsync(new ArraySegment<byte>(copy), SocketFlags.None)
+            socket.SendAsync(new ArraySegment<byte>(data, offset, count), SocketFlags.None)
                   .ContinueWith(task => callback(this, task.IsCompletedSuccessfully ? task.Result : 0));
             return SocketErrorCodes.SOCKET_OPERATION_PENDING;
         }
