@@ -19,8 +19,7 @@ namespace Elrorex.EC20.CrestronModule
         // Instance shared resources
         private static readonly object _consoleSyncroot;
         /// <summary>
-        /// Guards level and enable changes; GetLogger adds entries under _instanceLock instead, so
-        /// the two locks do not serialise each other.
+        /// Guards the logger dictionary: GetLogger's adds and the level and enable changes.
         /// </summary>
         private static readonly object _loggingLevelSwitchLock;
 
@@ -145,7 +144,7 @@ namespace Elrorex.EC20.CrestronModule
             SPlusLogProvider log;
             SPlusLogProvider newLog;
 
-            lock (_instanceLock)
+            lock (_loggingLevelSwitchLock)
             {
                 // Return existing instance if present
                 if (_loggersForCores.TryGetValue(instanceId, out log))
