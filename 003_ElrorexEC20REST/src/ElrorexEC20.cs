@@ -1340,7 +1340,7 @@ namespace Elrorex.EC20.Rest
         {
             var postContents = $"cururl=http://&path=%2Fdata%2Ftrack.conf&tracking.auto_zoom={(enabled ? 1 : 0)}";
             var endpoint = $"/cgi-bin/param.cgi?write_path";
-            var result = SendApi(endpoint, "POST", postContents, DefaultApiRetryCount, "x-www-form-urlencoded");
+            var result = SendApi(endpoint, "POST", postContents, DefaultApiRetryCount, "application/x-www-form-urlencoded");
             bool oldValue = _autoZoom;
             if (result.Item2)
             {
@@ -1776,7 +1776,7 @@ namespace Elrorex.EC20.Rest
         /// <param name="method">The method (normally get)</param>
         /// <param name="digestUri">The digest URI to sen back to the device</param>
         /// <param name="nonce">The nonce string to send to the server</param>
-        /// <param name="entityBody">The request body</param>
+        /// <param name="entityBody">The MD5 hash of the request body</param>
         /// <param name="nonceCount">The returned nonce count to send on the next authentication</param>
         /// <param name="cnonce">The cnounce value</param>
         /// <param name="digestResponse">The response to send back to the server for validation</param>
@@ -1831,7 +1831,7 @@ namespace Elrorex.EC20.Rest
             else if (qop.ToLower().Contains("auth-int"))
             {
                 string a1String = string.Format("{0}:{1}:{2}", username, realm, password);
-                string a2String = string.Format("{0}:{1}:{2}", method, digestUri, GetMd5Hash(entityBody));
+                string a2String = string.Format("{0}:{1}:{2}", method, digestUri, entityBody);
                 string a1Md5 = GetMd5Hash(a1String);
                 string a2Md5 = GetMd5Hash(a2String);
 
@@ -2074,7 +2074,7 @@ namespace Elrorex.EC20.Rest
                             _log.Verbose("Request Body is {Body}", body);
                             if (requestType.Trim().ToLower() == "post")
                             {
-                                request.Header.ContentType = "application/json";
+                                request.Header.ContentType = string.IsNullOrEmpty(contentType) ? "application/json" : contentType;
                                 request.Header.AddHeader(new Crestron.SimplSharp.Net.Http.HttpHeader("accept", "*/*"));
                             }
                         }
@@ -2417,7 +2417,7 @@ namespace Elrorex.EC20.Rest
         {
             var postContents = $"path=%2Fdata%2Ftrack.conf";
             var endpoint = $"/cgi-bin/param.cgi?get_path";
-            var result = SendApi(endpoint, "POST", postContents);
+            var result = SendApi(endpoint, "POST", postContents, DefaultApiRetryCount, "application/x-www-form-urlencoded");
             bool oldValue = _autoZoom;
             if (result.Item2)
             {
@@ -2560,7 +2560,7 @@ namespace Elrorex.EC20.Rest
                         // Try to parse the SOC version number
                         // SOC OS d2.4.3 (00210543) SDK d3.18.2 (000b0012) HP v1.2.1 (00040002)
 
-                        string firmwareMatchString = "SOC v([0-9.]+)";
+                        string firmwareMatchString = "SOC OS d([0-9.]+)";
                         Match firmwareMatch = Regex.Match(versionInfoMatch.Groups[1].Value, firmwareMatchString);
                         if (firmwareMatch.Success && firmwareMatch.Groups.Count > 1)
                         {
@@ -2772,7 +2772,12 @@ namespace Elrorex.EC20.Rest
             }
             byte[] data = Encoding.UTF8.GetBytes(value);
             string seperator = string.Empty;
-            byte[] hash = _md5.ComputeHash(data, 0, data.Length);
+            byte[] hash;
+            // The poll timer and user commands both authenticate, and one MD5 object is shared.
+            lock (_md5)
+            {
+                hash = _md5.ComputeHash(data, 0, data.Length);
+            }
             return string.Join(seperator, hash.Select(b => b.ToString("x2")).ToArray());
         }
         #endregion

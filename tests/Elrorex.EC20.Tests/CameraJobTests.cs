@@ -94,7 +94,7 @@ namespace Elrorex.EC20.Tests
         {
             _camera.DeviceName = "Studio left";
             _camera.SerialNumber = "SN 4711";
-            _camera.VersionInfo = "SOC v7.1.3 HP v1.2.1";
+            _camera.VersionInfo = "SOC OS d7.1.3 (00070103) SDK d3.18.2 (000b0012) HP v1.2.1 (00040002)";
             _camera.Model = "EC20-B";
             _camera.IPAddress = "10.0.0.20";
             _camera.MacAddress = "02:00:00:00:47:11";

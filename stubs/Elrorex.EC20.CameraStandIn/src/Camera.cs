@@ -39,7 +39,7 @@ namespace Elrorex.EC20.CameraStandIn
         public string DeviceName { get; set; } = "EC20";
         public string SerialNumber { get; set; } = "EC20-0001";
         public string Model { get; set; } = "EC20";
-        public string VersionInfo { get; set; } = "SOC v6.2.54 HP v1.2.1";
+        public string VersionInfo { get; set; } = "SOC OS d6.2.54 (00060236) SDK d3.18.2 (000b0012) HP v1.2.1 (00040002)";
         public string IPAddress { get; set; } = "127.0.0.1";
         public string Netmask { get; set; } = "255.0.0.0";
         public string Gateway { get; set; } = "127.0.0.1";
