@@ -114,13 +114,13 @@ namespace DraroRen.Libraries.TransportProtocol.Udp
             {
                 IEnumerable<byte> b = udpClient.IncomingDataBuffer.Take(bytesReceived);
 
-                // Each byte becomes one char. Subscribers get the raw datagram, whatever Encoding
-                // is. An empty datagram raises no event.
-                string s = new string(b.Select((x) => (char)x).ToArray());
+                // Subscribers get the raw datagram, whatever Encoding is. An empty datagram raises
+                // no event.
+                byte[] datagram = b.ToArray();
 
-                if (s.Length > 0)
+                if (datagram.Length > 0)
                 {
-                    OnDataReceived.Raise(this, new ArraySegment<byte>(b.ToArray()));
+                    OnDataReceived.Raise(this, new ArraySegment<byte>(datagram));
                 }
             }
             catch (Exception exception)
