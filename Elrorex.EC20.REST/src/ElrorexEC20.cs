@@ -88,7 +88,7 @@ namespace Elrorex.EC20.Rest
         /// <summary>
         /// HTTP Digest authentication realm value
         /// </summary>
-        private string _digestauthenticationRealm = null;
+        private string _digestAuthenticationRealm = null;
         /// <summary>
         /// HTTP Digest authentication Qop (quality of protection) string value
         /// </summary>
@@ -108,11 +108,11 @@ namespace Elrorex.EC20.Rest
         /// <summary>
         /// PTZ pan left flag
         /// </summary>
-        private bool _panleft = false;
+        private bool _panLeft = false;
         /// <summary>
         /// PTZ pan right flag
         /// </summary>
-        private bool _panright = false;
+        private bool _panRight = false;
         /// <summary>
         /// PTZ tilt up flag
         /// </summary>
@@ -213,7 +213,7 @@ namespace Elrorex.EC20.Rest
             {
                 _log = logger;
             }
-            _pollTimer = new CTimer(PollDeviceTickHandler, -1);
+            _pollTimer = new CTimer(PollDeviceTickHandler, Timeout.Infinite);
             _md5 = new MD5CryptoServiceProvider();
         }
         #endregion
@@ -512,7 +512,7 @@ namespace Elrorex.EC20.Rest
             {
                 TryRaiseConnectionStatus("Disconnected");
             }
-            _pollTimer.Reset(-1, -1);
+            _pollTimer.Reset(Timeout.Infinite, Timeout.Infinite);
         }
 
         /// <summary>
@@ -624,8 +624,8 @@ namespace Elrorex.EC20.Rest
             //  If enabled == true, set the left bit high
             if (enabled)
             {
-                _panright = false;
-                _panleft = true;
+                _panRight = false;
+                _panLeft = true;
                 RelativePanTiltInternal();
             }
             //  Else, set all bits low
@@ -638,8 +638,8 @@ namespace Elrorex.EC20.Rest
         {
             if (enabled)
             {
-                _panleft = false;
-                _panright = true;
+                _panLeft = false;
+                _panRight = true;
                 RelativePanTiltInternal();
             }
             else
@@ -849,16 +849,16 @@ namespace Elrorex.EC20.Rest
             {
                 _tiltUp = true;
                 _tiltDown = false;
-                _panleft = true;
-                _panright = false;
+                _panLeft = true;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
             else
             {
                 _tiltUp = false;
                 _tiltDown = false;
-                _panleft = false;
-                _panright = false;
+                _panLeft = false;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
         }
@@ -868,16 +868,16 @@ namespace Elrorex.EC20.Rest
             {
                 _tiltUp = true;
                 _tiltDown = false;
-                _panleft = false;
-                _panright = true;
+                _panLeft = false;
+                _panRight = true;
                 RelativePanTiltInternal();
             }
             else
             {
                 _tiltUp = false;
                 _tiltDown = false;
-                _panleft = false;
-                _panright = false;
+                _panLeft = false;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
         }
@@ -887,16 +887,16 @@ namespace Elrorex.EC20.Rest
             {
                 _tiltUp = false;
                 _tiltDown = true;
-                _panleft = true;
-                _panright = false;
+                _panLeft = true;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
             else
             {
                 _tiltUp = false;
                 _tiltDown = false;
-                _panleft = false;
-                _panright = false;
+                _panLeft = false;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
         }
@@ -906,16 +906,16 @@ namespace Elrorex.EC20.Rest
             {
                 _tiltUp = false;
                 _tiltDown = true;
-                _panleft = false;
-                _panright = true;
+                _panLeft = false;
+                _panRight = true;
                 RelativePanTiltInternal();
             }
             else
             {
                 _tiltUp = false;
                 _tiltDown = false;
-                _panleft = false;
-                _panright = false;
+                _panLeft = false;
+                _panRight = false;
                 RelativePanTiltInternal();
             }
         }
@@ -932,7 +932,7 @@ namespace Elrorex.EC20.Rest
                 Action = PanTiltAction.Stop
             };
             // Need to know what direction to move
-            if (_panleft == true)
+            if (_panLeft == true)
             {
                 requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                 // Also check for tilt
@@ -951,7 +951,7 @@ namespace Elrorex.EC20.Rest
                     requestObject.Action = PanTiltAction.Left;
                 }
             }
-            else if (_panright == true)
+            else if (_panRight == true)
             {
                 requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                 if (_tiltUp == true)
@@ -973,12 +973,12 @@ namespace Elrorex.EC20.Rest
             {
                 requestObject.TiltSpeed = ((int)Math.Ceiling((TiltSpeed / 100) * 20)).ToString();
                 // handles pan up or down
-                if (_panleft == true)
+                if (_panLeft == true)
                 {
                     requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                     requestObject.Action = PanTiltAction.Upleft;
                 }
-                else if (_panright == true)
+                else if (_panRight == true)
                 {
                     requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                     requestObject.Action = PanTiltAction.Upright;
@@ -992,12 +992,12 @@ namespace Elrorex.EC20.Rest
             {
                 requestObject.TiltSpeed = ((int)Math.Ceiling((TiltSpeed / 100) * 20)).ToString();
                 // handles pan up or down
-                if (_panleft == true)
+                if (_panLeft == true)
                 {
                     requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                     requestObject.Action = PanTiltAction.Downleft;
                 }
-                else if (_panright == true)
+                else if (_panRight == true)
                 {
                     requestObject.PanSpeed = ((int)Math.Ceiling((PanSpeed / 100) * 24)).ToString();
                     requestObject.Action = PanTiltAction.Downright;
@@ -1018,7 +1018,7 @@ namespace Elrorex.EC20.Rest
                 requestObject
                 );
 
-            return results.Item2;
+            return results.Success;
 
         }
 
@@ -1131,7 +1131,7 @@ namespace Elrorex.EC20.Rest
                 "POST",
                 requestObject
                 );
-            return results.Item2;
+            return results.Success;
         }
         /// <summary>
         /// Stop device tilt
@@ -1149,8 +1149,8 @@ namespace Elrorex.EC20.Rest
         /// <returns></returns>
         public bool StopPan()
         {
-            _panleft = false;
-            _panright = false;
+            _panLeft = false;
+            _panRight = false;
             return RelativePanTiltInternal();
         }
         /// <summary>
@@ -1209,9 +1209,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             PowerState oldPowerState = _powerState;
-            if (results.Item2)
+            if (results.Success)
             {
-                var powerCode = JsonConvert.DeserializeObject<StandbyStatusDTO>(results.Item1);
+                var powerCode = JsonConvert.DeserializeObject<StandbyStatusDTO>(results.Content);
                 if (powerCode != null)
                 {
                     _powerState = newState == true ? PowerState.WarmingUp : PowerState.CoolingDown;
@@ -1271,9 +1271,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             bool oldValue = _autoTracking;
-            if (results.Item2)
+            if (results.Success)
             {
-                var trackingStateResponse = JsonConvert.DeserializeObject<TrackingStateDTO>(results.Item1);
+                var trackingStateResponse = JsonConvert.DeserializeObject<TrackingStateDTO>(results.Content);
                 if (trackingStateResponse != null)
                 {
                     _autoTracking = trackingStateResponse.Enable;
@@ -1301,9 +1301,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             TrackingMode oldValue = _autoTrackingMode;
-            if (results.Item2)
+            if (results.Success)
             {
-                var trackingModeResponse = JsonConvert.DeserializeObject<TrackingModeDTO>(results.Item1);
+                var trackingModeResponse = JsonConvert.DeserializeObject<TrackingModeDTO>(results.Content);
                 if (trackingModeResponse != null)
                 {
                     _autoTrackingMode = trackingModeResponse.Mode;
@@ -1342,13 +1342,13 @@ namespace Elrorex.EC20.Rest
             var endpoint = $"/cgi-bin/param.cgi?write_path";
             var result = SendApi(endpoint, "POST", postContents, DefaultApiRetryCount, "application/x-www-form-urlencoded");
             bool oldValue = _autoZoom;
-            if (result.Item2)
+            if (result.Success)
             {
                 // Response received
-                if (!string.IsNullOrEmpty(result.Item1) && result.Item1.Trim() != string.Empty)
+                if (!string.IsNullOrEmpty(result.Content) && result.Content.Trim() != string.Empty)
                 {
                     // Is the setting accepted?
-                    string response = result.Item1;
+                    string response = result.Content;
                     if (response.ToLower().Contains("success"))
                     {
                         _autoZoom = enabled;
@@ -1388,9 +1388,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             bool oldValue = _tallyEnabled;
-            if (results.Item2)
+            if (results.Success)
             {
-                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Item1);
+                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Content);
                 if (tallyResponse != null)
                 {
                     _tallyEnabled = tallyResponse.Enable;
@@ -1427,9 +1427,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             TallyColour oldValue = _tallyColour;
-            if (results.Item2)
+            if (results.Success)
             {
-                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Item1);
+                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Content);
                 if (tallyResponse != null)
                 {
                     _tallyColour = tallyResponse.TallyOption;
@@ -1459,9 +1459,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             TallyAction oldValue = _tallyAction;
-            if (results.Item2)
+            if (results.Success)
             {
-                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Item1);
+                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Content);
                 if (tallyResponse != null)
                 {
                     _tallyAction = tallyResponse.Action;
@@ -1490,9 +1490,9 @@ namespace Elrorex.EC20.Rest
             };
             var results = SendApi(endpoint, "POST", requestObject);
             FocusMode oldValue = _focusMode;
-            if (results.Item2)
+            if (results.Success)
             {
-                var focusModeResponse = JsonConvert.DeserializeObject<FocusModeDTO>(results.Item1);
+                var focusModeResponse = JsonConvert.DeserializeObject<FocusModeDTO>(results.Content);
                 if (focusModeResponse != null)
                 {
                     _focusMode = focusModeResponse.Mode;
@@ -1524,7 +1524,7 @@ namespace Elrorex.EC20.Rest
                     Speed = ((int)Math.Ceiling((FocusSpeed / 100) * 7)).ToString()
                 };
                 var endpoint = $"/api/v1/movement/relative/focus";
-                var response = SendApi(endpoint, "POST", requestObject);
+                SendApi(endpoint, "POST", requestObject);
 
             }
             else
@@ -1549,7 +1549,7 @@ namespace Elrorex.EC20.Rest
                     Speed = ((int)Math.Ceiling((FocusSpeed / 100) * 7)).ToString()
                 };
                 var endpoint = $"/api/v1/movement/relative/focus";
-                var response = SendApi(endpoint, "POST", requestObject);
+                SendApi(endpoint, "POST", requestObject);
             }
             else
             {
@@ -1567,7 +1567,7 @@ namespace Elrorex.EC20.Rest
                 Action = FocusDirection.Stop
             };
             var endpoint = $"/api/v1/movement/relative/focus";
-            var response = SendApi(endpoint, "POST", requestObject);
+            SendApi(endpoint, "POST", requestObject);
         }
 
         #endregion
@@ -1637,8 +1637,7 @@ namespace Elrorex.EC20.Rest
         /// <param name="retryCount">Number of authentication retries to attempt</param>
         private SendApiResult SendApi(string uriPostfix, string requestType, object body, int retryCount)
         {
-            var response = SendApi(uriPostfix, requestType, JsonConvert.SerializeObject(body), retryCount,null);
-            return response;
+            return SendApi(uriPostfix, requestType, JsonConvert.SerializeObject(body), retryCount,null);
         }
 
         /// <summary>
@@ -1652,7 +1651,7 @@ namespace Elrorex.EC20.Rest
         private SendApiResult SendApi(string uriPostfix, string requestType, string body, int retryCount, string contentType)
         {
             var response = SendApiInternal(uriPostfix, 0, requestType, retryCount, body, contentType);
-            if (response.Item2 == true)
+            if (response.Success == true)
             {
                 SetOnline();
             }
@@ -1701,46 +1700,41 @@ namespace Elrorex.EC20.Rest
             {
                 return false;
             }
-            string nonceqopStringMatch = string.Empty;
-            string nonceMatchVal = string.Empty;
 
             // Set up regex definitions for Server AUTH response HTTP Digest header
-            string nonceRealmString = "realm=\"([^\"]+)\"";
-            string nonceQopString = "qop=\"([^\"]+)\"";
-            string nonceNonceStringRegex = "nonce=\"([^\"]+)\"";
-            string nonceOpaqueString = "opaque=\"([^\"]+)\"";
+            string realmPattern = "realm=\"([^\"]+)\"";
+            string qopPattern = "qop=\"([^\"]+)\"";
+            string noncePattern = "nonce=\"([^\"]+)\"";
+            string opaquePattern = "opaque=\"([^\"]+)\"";
 
             // Execute the regexs
-            Match realmParse = Regex.Match(authenticationHeader, nonceRealmString);
-            Match nonceqopStringParse = Regex.Match(authenticationHeader, nonceQopString);
-            Match nonceIdParse = Regex.Match(authenticationHeader, nonceNonceStringRegex);
-            Match nonceOpaqueStringParse = Regex.Match(authenticationHeader, nonceOpaqueString);
+            Match realmParse = Regex.Match(authenticationHeader, realmPattern);
+            Match qopParse = Regex.Match(authenticationHeader, qopPattern);
+            Match nonceParse = Regex.Match(authenticationHeader, noncePattern);
+            Match opaqueParse = Regex.Match(authenticationHeader, opaquePattern);
 
             // Check for Realm
             if (realmParse.Success && realmParse.Groups.Count > 1)
             {
-                string newRealmValue = realmParse.Groups[1].Value;
-                _digestauthenticationRealm = newRealmValue;
+                _digestAuthenticationRealm = realmParse.Groups[1].Value;
             }
 
             // Check for Qop
-            if (nonceqopStringParse.Success && nonceqopStringParse.Groups.Count > 1)
+            if (qopParse.Success && qopParse.Groups.Count > 1)
             {
-                nonceqopStringMatch = nonceqopStringParse.Groups[1].Value;
-                _digestAuthenticationQopString = nonceqopStringMatch;
+                _digestAuthenticationQopString = qopParse.Groups[1].Value;
             }
 
             // Check for Opaque
-            if (nonceOpaqueStringParse.Success && nonceOpaqueStringParse.Groups.Count > 1)
+            if (opaqueParse.Success && opaqueParse.Groups.Count > 1)
             {
-                string newOpaqueVal = nonceOpaqueStringParse.Groups[1].Value;
-                _digestAuthenticationOpaque = newOpaqueVal;
+                _digestAuthenticationOpaque = opaqueParse.Groups[1].Value;
             }
 
             // Check for nonce (used on subsequent authentications
-            if (nonceIdParse.Success && nonceIdParse.Groups.Count > 1)
+            if (nonceParse.Success && nonceParse.Groups.Count > 1)
             {
-                string newNonceVal = nonceIdParse.Groups[1].Value;
+                string newNonceVal = nonceParse.Groups[1].Value;
                 if (newNonceVal != _digestAuthenticationNonce)
                 {
                     // Reset the counter
@@ -1873,7 +1867,7 @@ namespace Elrorex.EC20.Rest
         /// <summary>
         /// Internal method to send an HTTP API request, and wait for a response.
         /// </summary>
-        /// <param name="uriPostfix">The URI to send to the device (appended to the EasyCamera address)</param>
+        /// <param name="urlPostfix">The URI to send to the device (appended to the EasyCamera address)</param>
         /// <param name="attemptCount">The current number of retries (used for recursive calls for HTTP basic authentication)</param>
         /// <param name="requestType">The HTTP method </param>
         /// <param name="retryCount">The number of retries to attempt before cancelling</param>
@@ -2278,7 +2272,7 @@ namespace Elrorex.EC20.Rest
                 Username,
                 Password,
                 _digestAuthenticationQopString,
-                _digestauthenticationRealm,
+                _digestAuthenticationRealm,
                 md5Method,
                 md5Uri, _digestAuthenticationNonce,
                 md5RequestBody,
@@ -2290,7 +2284,7 @@ namespace Elrorex.EC20.Rest
                 // Build the content of the Authorizatin header
                 StringBuilder authenticationStringBuilder = new StringBuilder("Digest ");
                 authenticationStringBuilder.Append($"username=\"{Username}\",");
-                authenticationStringBuilder.Append($"realm=\"{_digestauthenticationRealm}\",");
+                authenticationStringBuilder.Append($"realm=\"{_digestAuthenticationRealm}\",");
                 authenticationStringBuilder.Append($"nonce=\"{_digestAuthenticationNonce}\",");
                 authenticationStringBuilder.Append($"uri=\"{urlPostfix}\",");
 
@@ -2363,9 +2357,9 @@ namespace Elrorex.EC20.Rest
             var endpoint = $"/api/v1/misc/standby";
             var results = SendApi(endpoint);
             PowerState oldPowerState = _powerState;
-            if (results.Item2)
+            if (results.Success)
             {
-                var powerResponse = JsonConvert.DeserializeObject<StandbyStatusDTO>(results.Item1);
+                var powerResponse = JsonConvert.DeserializeObject<StandbyStatusDTO>(results.Content);
                 if (powerResponse != null)
                 {
                     _powerState = powerResponse.PowerStatus == true ? PowerState.PoweredOn : PowerState.PoweredOff;
@@ -2387,10 +2381,10 @@ namespace Elrorex.EC20.Rest
             var results = SendApi(endpoint);
             bool oldValue = _autoTracking;
             TrackingMode oldMode = _autoTrackingMode;
-            if (results.Item2)
+            if (results.Success)
             {
-                var trackingStateResponse = JsonConvert.DeserializeObject<TrackingStateDTO>(results.Item1);
-                var trackingModeResponse = JsonConvert.DeserializeObject<TrackingModeDTO>(results.Item1);
+                var trackingStateResponse = JsonConvert.DeserializeObject<TrackingStateDTO>(results.Content);
+                var trackingModeResponse = JsonConvert.DeserializeObject<TrackingModeDTO>(results.Content);
                 if (trackingStateResponse != null)
                 {
                     _autoTracking = trackingStateResponse.Enable;
@@ -2419,12 +2413,12 @@ namespace Elrorex.EC20.Rest
             var endpoint = $"/cgi-bin/param.cgi?get_path";
             var result = SendApi(endpoint, "POST", postContents, DefaultApiRetryCount, "application/x-www-form-urlencoded");
             bool oldValue = _autoZoom;
-            if (result.Item2)
+            if (result.Success)
             {
                 // Response received
-                if (!string.IsNullOrEmpty(result.Item1) && result.Item1.Trim() != string.Empty)
+                if (!string.IsNullOrEmpty(result.Content) && result.Content.Trim() != string.Empty)
                 {
-                    string response = result.Item1.Trim();
+                    string response = result.Content.Trim();
                     string autoZoomMatchString = "tracking\\.auto_zoom=\"([0-9]+)\"";
                     Match autoZoomMatch = Regex.Match(response, autoZoomMatchString);
                     if (autoZoomMatch.Success && autoZoomMatch.Groups.Count > 1)
@@ -2450,9 +2444,9 @@ namespace Elrorex.EC20.Rest
             bool oldEnabledValue = _tallyEnabled;
             TallyColour oldColourValue = _tallyColour;
             TallyAction oldActionValue = _tallyAction;
-            if (results.Item2)
+            if (results.Success)
             {
-                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Item1);
+                var tallyResponse = JsonConvert.DeserializeObject<TallyActionDTO>(results.Content);
                 if (tallyResponse != null)
                 {
                     _tallyEnabled = tallyResponse.Enable;
@@ -2489,9 +2483,9 @@ namespace Elrorex.EC20.Rest
             var endpoint = $"/api/v1/focus/mode";
             var results = SendApi(endpoint);
             FocusMode oldValue = _focusMode;
-            if (results.Item2)
+            if (results.Success)
             {
-                var focusModeResponse = JsonConvert.DeserializeObject<FocusModeDTO>(results.Item1);
+                var focusModeResponse = JsonConvert.DeserializeObject<FocusModeDTO>(results.Content);
                 if (focusModeResponse != null)
                 {
                     _focusMode = focusModeResponse.Mode;
@@ -2513,13 +2507,13 @@ namespace Elrorex.EC20.Rest
         {
             var endpoint = $"/cgi-bin/param.cgi?get_device_conf";
             var result = SendApi(endpoint);
-            if (result.Item2)
+            if (result.Success)
             {
-                if (!string.IsNullOrEmpty(result.Item1) && result.Item1.Trim() != string.Empty)
+                if (!string.IsNullOrEmpty(result.Content) && result.Content.Trim() != string.Empty)
                 {
                     // Parse the response
                     SystemInformationEventArgs args = new SystemInformationEventArgs();
-                    string response = result.Item1.Trim();
+                    string response = result.Content.Trim();
                     string deviceNameString = "devname=\"([^\"]+)\"";
                     string serialNumberString = "serial_num=\"([^\"]+)\"";
                     string modelNumberString = "device_model=\"([^\"]+)\"";
@@ -2615,13 +2609,13 @@ namespace Elrorex.EC20.Rest
         {
             var endpoint = $"/cgi-bin/param.cgi?get_network_conf";
             var result = SendApi(endpoint);
-            if (result.Item2)
+            if (result.Success)
             {
-                if (!string.IsNullOrEmpty(result.Item1) && result.Item1.Trim() != string.Empty)
+                if (!string.IsNullOrEmpty(result.Content) && result.Content.Trim() != string.Empty)
                 {
                     //// Parse the response
                     NetworkInformationEventArgs args = new NetworkInformationEventArgs();
-                    string response = result.Item1.Trim();
+                    string response = result.Content.Trim();
                     string ipAddressString = "ipaddr=\"([^\"]+)\"";
                     string netmaskString = "netmask=\"([^\"]+)\"";
                     string gatewayString = "gateway=\"([^\"]+)\"";
@@ -2771,14 +2765,13 @@ namespace Elrorex.EC20.Rest
                 return string.Empty;
             }
             byte[] data = Encoding.UTF8.GetBytes(value);
-            string seperator = string.Empty;
             byte[] hash;
             // The poll timer and user commands both authenticate, and one MD5 object is shared.
             lock (_md5)
             {
                 hash = _md5.ComputeHash(data, 0, data.Length);
             }
-            return string.Join(seperator, hash.Select(b => b.ToString("x2")).ToArray());
+            return string.Join(string.Empty, hash.Select(b => b.ToString("x2")).ToArray());
         }
         #endregion
     }

@@ -1,18 +1,19 @@
 namespace Elrorex.EC20.Rest
 {
    /// <summary>
-   /// A mutable pair of a string and a flag; the constructor only seeds the two properties.
+   /// The content of the device's answer and whether the request succeeded; the constructor only
+   /// seeds the two properties.
    /// </summary>
    internal class SendApiResult
    {
-      public SendApiResult(string item1, bool item2)
+      public SendApiResult(string content, bool success)
       {
-         this.Item1 = item1;
-         this.Item2 = item2;
+         this.Content = content;
+         this.Success = success;
       }
 
-      public string Item1 { get; set; }
+      public string Content { get; set; }
 
-      public bool Item2 { get; set; }
+      public bool Success { get; set; }
    }
 }
