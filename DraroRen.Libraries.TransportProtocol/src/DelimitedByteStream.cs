@@ -391,7 +391,7 @@ namespace DraroRen.Libraries.TransportProtocol
                     {
                         for (var i = 0; i < _incomingBuffer.Length; i++)
                         {
-                            _incomingBuffer.Seek((long) i, SeekOrigin.Begin);
+                            _incomingBuffer.Seek(i, SeekOrigin.Begin);
                             var currentPacketByte = _incomingBuffer.GetBuffer()[i];
                             var maybeHeader = new byte[MessageStart.Length];
                             var maybeFooter = new byte[MessageEnd.Length];
@@ -403,7 +403,7 @@ namespace DraroRen.Libraries.TransportProtocol
                                 && _incomingBuffer.Read(maybeFooter, 0, MessageEnd.Length) == MessageEnd.Length
                                 && maybeFooter.SequenceEqual(_transport.Encoding.GetBytes(MessageEnd)))
                             {
-                                _incomingBuffer.Seek((long) i, SeekOrigin.Begin);
+                                _incomingBuffer.Seek(i, SeekOrigin.Begin);
                                 // packetEnd is the index of the last byte of the end delimiter.
                                 // For one-byte delimiters, "\x02AB\x03" gives start 0 and end 3,
                                 // so the emitted message is all 4 bytes, both delimiters included.
@@ -412,12 +412,12 @@ namespace DraroRen.Libraries.TransportProtocol
                                 if (packetStart >= 0)
                                 {
                                     var incomingPacket = new byte[(packetEnd - packetStart) + 1];
-                                    _incomingBuffer.Seek((long) packetStart, SeekOrigin.Begin);
+                                    _incomingBuffer.Seek(packetStart, SeekOrigin.Begin);
                                     var bytesRead = _incomingBuffer.Read(incomingPacket, 0, (packetEnd - packetStart) + 1);
                                     // Messages are decoded as UTF-8, whatever the transport
                                     // Encoding used to match the delimiters.
-                                    var barHelper = Encoding.UTF8.GetString(incomingPacket, 0, bytesRead);
-                                    messagesToEmit.Add(barHelper);
+                                    var message = Encoding.UTF8.GetString(incomingPacket, 0, bytesRead);
+                                    messagesToEmit.Add(message);
                                     packetStart = string.IsNullOrEmpty(MessageStart) ? packetEnd + 1 : -1;
                                 }
                                 else
@@ -429,9 +429,9 @@ namespace DraroRen.Libraries.TransportProtocol
                                     _incomingBuffer.Seek(0, SeekOrigin.Begin);
                                     var junkBytes = _incomingBuffer.Read(thrownOutJunk, 0, i+1);
                             
-                                    var lostApiMessagePrompt = Encoding.UTF8.GetString(thrownOutJunk, 0, junkBytes);
+                                    var discardedText = Encoding.UTF8.GetString(thrownOutJunk, 0, junkBytes);
 
-                                    _log.Warning("Found closing delimiter in API message without previously encountering opening character(s). Discarding the following from the incoming buffer: {apiMessageDiscard}", lostApiMessagePrompt);
+                                    _log.Warning("Found closing delimiter in API message without previously encountering opening character(s). Discarding the following from the incoming buffer: {apiMessageDiscard}", discardedText);
                                 }
                             }
                             else if (!string.IsNullOrEmpty(MessageStart)

@@ -228,8 +228,8 @@ namespace DraroRen.Libraries.TransportProtocol
                             // This skips the older bytes so only the newest key-length bytes are
                             // compared. A 5-byte window and a 3-character key skip 2 and compare
                             // the last 3.
-                            var arrayToMake = Math.Max(0, _buffer.Count - action.Key.Length);
-                            if (_buffer.Skip(arrayToMake).SequenceEqual(_transport.Encoding.GetBytes(action.Key)))
+                            var bytesToSkip = Math.Max(0, _buffer.Count - action.Key.Length);
+                            if (_buffer.Skip(bytesToSkip).SequenceEqual(_transport.Encoding.GetBytes(action.Key)))
                             {
                                 // The action runs inside the lock. Adding or removing actions from
                                 // it modifies _actions mid-enumeration, which throws and ends

@@ -294,7 +294,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
                 {
                     _log.Verbose("Abandoning current connection attempt");
                     _client.DisconnectFromServer();
-                    _halfOpenDetection.Reset(-1, -1);
+                    _halfOpenDetection.Reset(Timeout.Infinite, Timeout.Infinite);
                     _connectLock.Leave();
                     return;
                 }
@@ -333,7 +333,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
                     if (!_wantToReconnect)
                     {
                         _log.Verbose("Abandoning current connection attempt");
-                        _halfOpenDetection.Reset(-1, -1);
+                        _halfOpenDetection.Reset(Timeout.Infinite, Timeout.Infinite);
                         _client.DisconnectFromServer();
                         _connectLock.Leave();
                         break;
@@ -558,7 +558,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
 
                 if (_tcpSocketExceptionCountDecay != null)
                 {
-                    _tcpSocketExceptionCountDecay.Reset(-1, -1);
+                    _tcpSocketExceptionCountDecay.Reset(Timeout.Infinite, Timeout.Infinite);
                     _tcpSocketExceptionCountDecay.Dispose();
                 }
 
@@ -715,7 +715,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
         {
             // The timer is one-shot; it stays stopped until a new connect or received data arms it
             // again.
-            _halfOpenDetection.Reset(-1, -1);
+            _halfOpenDetection.Reset(Timeout.Infinite, Timeout.Infinite);
 
             _log.Debug("Connection timed out due to no RX in specified timeout period. Assuming connection is half-open.");
             // _wantToReconnect is left set, so the status change this causes leads to a reconnect
@@ -731,7 +731,7 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
             if (numberOfBytesReceived <= 0) return;
 
             var buffer = sourceClient.IncomingDataBuffer;
-            var dataAsList = new List<byte>();
+            byte[] data;
 
             // Only the first numberOfBytesReceived bytes are copied, so subscribers get their own
             // array rather than the client's incoming buffer.
@@ -739,12 +739,12 @@ namespace DraroRen.Libraries.TransportProtocol.Tcp
             {
                 stream.Write(buffer, 0, numberOfBytesReceived);
 
-                dataAsList = stream.ToArray().ToList();
+                data = stream.ToArray();
             }
 
-            if (DataReceivedEvent != null && dataAsList.Count > 0)
+            if (DataReceivedEvent != null && data.Length > 0)
             {
-                DataReceivedEvent(this, new DataReceivedEventArgs(ServerIpPort, new ArraySegment<byte>(dataAsList.ToArray())));
+                DataReceivedEvent(this, new DataReceivedEventArgs(ServerIpPort, new ArraySegment<byte>(data)));
 
                 // Each chunk passed to a handler restarts the idle timer, so it fires only after a
                 // whole idle period with no data.

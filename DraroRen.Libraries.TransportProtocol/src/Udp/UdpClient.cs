@@ -112,11 +112,9 @@ namespace DraroRen.Libraries.TransportProtocol.Udp
         {
             try
             {
-                IEnumerable<byte> b = udpClient.IncomingDataBuffer.Take(bytesReceived);
-
                 // Subscribers get the raw datagram, whatever Encoding is. An empty datagram raises
                 // no event.
-                byte[] datagram = b.ToArray();
+                byte[] datagram = udpClient.IncomingDataBuffer.Take(bytesReceived).ToArray();
 
                 if (datagram.Length > 0)
                 {
